@@ -74,8 +74,8 @@ internal static class AzamiLauncher
 
         ProcessStartInfo psi = new ProcessStartInfo();
         psi.FileName = targetPath;
-        psi.WorkingDirectory = baseDirectory;
         // The game runs from its own folder, so relative file lookups resolve there.
+        psi.WorkingDirectory = baseDirectory;
         psi.UseShellExecute = true;
         Process.Start(psi);
     }
