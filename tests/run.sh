@@ -17,12 +17,12 @@ registered() {
 }
 
 out=$(launch "$t/home" "$dir")
-check "job 3: the game starts in the launcher's folder" [ "$(head -n 1 <<< "$out")" = "$dir" ]
-check "job 1: twelve keys hold the OCX beside the launcher" registered "$t/home" "$dir"
-check "job 2: InstallPath is the launcher's folder" [ "$(value "$t/home/.mono/registry/CurrentUser/software/vb and vba program settings/garvolio/azami/setting/values.xml" InstallPath)" = "$dir" ]
+check "the game starts in the launcher's folder" [ "$(head -n 1 <<< "$out")" = "$dir" ]
+check "twelve keys hold the OCX beside the launcher" registered "$t/home" "$dir"
+check "InstallPath is the launcher's folder" [ "$(value "$t/home/.mono/registry/CurrentUser/software/vb and vba program settings/garvolio/azami/setting/values.xml" InstallPath)" = "$dir" ]
 cp -r out "$t/moved"
 launch "$t/home" "$t/moved" > /dev/null
-check "job 1: a rerun from a moved folder overwrites the path" registered "$t/home" "$t/moved"
+check "a rerun from a moved folder overwrites the path" registered "$t/home" "$t/moved"
 # A plain file where the registry's folder should be makes every write fail, even as root.
 mkdir -p "$t/broken/.mono" && touch "$t/broken/.mono/registry"
 out=$(launch "$t/broken" "$dir")
